@@ -3,7 +3,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using System.IO.Compression;
 using DllBasicStruct;
-using DllRect;
 
 namespace DllGridAnalysis
 {

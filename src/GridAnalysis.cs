@@ -5,7 +5,6 @@ using DllSplitImage;
 using DllBlockAnalysis;
 using DllImageUtil;
 using DllBasicStruct;
-using DllRectCollectionUtil;
 using DllFastFilterRectByDistance;
 using DllDebugHelper;
 
@@ -252,7 +251,7 @@ namespace DllGridAnalysis
                     Rectangle rectNew = new Rectangle(x1, y1, x2 - x1, y2 - y1);
                     list.Add(rectNew);
                 }
-                else if (rect.Width / rect.Height <= 0.666)
+                else if (rect.Width / ((float)rect.Height + 0.0001) <= 0.666)
                 {
                     int x1 = (rect.X + rect.X + rect.Width) / 2;
                     int y1 = rect.Y;

@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using DllRect;
 using DllBasicStruct;
 using DllDetailRect;
 using DllBlockAnalysis;
 using DllSplitImage;
-using DllRectCollectionUtil;
 using DllDebugHelper;
 using DllPointAnalysis;
 using DllGetPara;
 
-namespace DllGridAnalysis
+namespace GridExtensionLineAnalysis
 {
     public class GridExtensionLineAnalysis
     {
@@ -33,9 +31,7 @@ namespace DllGridAnalysis
                 {
                     rect.Width = 1;
                 }
-                // This is integer division, so the ratio is whole numbers only: for example 10/4
-                // gives 2, not 2.5.
-                float radio = rect.Height / rect.Width;
+                float radio = (float)rect.Height / rect.Width;
                 // 纵向多线
                 if (radio > 3)
                 {
@@ -83,9 +79,7 @@ namespace DllGridAnalysis
                 {
                     rect.Width = 1;
                 }
-                // Integer division again, so the 0.2 test below only passes when the ratio is
-                // exactly 0.
-                float radio = rect.Height / rect.Width;
+                float radio = (float)rect.Height / rect.Width;
                 // A block is treated as a grid candidate when it is long and thin and over 150
                 // pixels, or when either side is over 200 pixels.
                 if (((radio > 5 || radio < 0.2) && (rect.Width > 150 || rect.Height > 150)) || rect.Width > 200 || rect.Height > 200)
@@ -158,8 +152,7 @@ namespace DllGridAnalysis
                 {
                     rect.Width = 1;
                 }
-                // Integer division, so the ratio is at least 3 whenever it passes the 2.5 test.
-                float radio = rect.Height / rect.Width;
+                float radio = (float)rect.Height / rect.Width;
                 float dist = Rect.RectDistance.calYOverLapRectXDistance(rect, verticalRect);
 
                 if (dist < distValuve && radio > 2.5)
@@ -187,7 +180,7 @@ namespace DllGridAnalysis
                 {
                     rect.Height = 1;
                 }
-                float radio = rect.Width / rect.Height;
+                float radio = (float)rect.Width / rect.Height;
                 float dist = Rect.RectDistance.calXOverLapRectYDistance(rect, horizonRect);
                 if (dist < verticalDistanValve && radio > 3)
                 {

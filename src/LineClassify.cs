@@ -128,9 +128,8 @@ namespace DllGridAnalysis
         }
 
         /// <summary>
-        /// A rect counts as horizontal when Width / Height exceeds 3. The division is on ints, so
-        /// 7x2 gives 3 and is skipped, while 8x2 gives 4 and is taken. A rect with negative width
-        /// is returned when nothing qualifies.
+        /// A rect counts as horizontal when Width / Height exceeds 3, so 7x2 is taken and 6x2 is
+        /// skipped. A rect with negative width is returned when nothing qualifies.
         /// </summary>
         private static Rectangle getNextHorizonRect(List<Rectangle> rectList)
         {
@@ -141,7 +140,7 @@ namespace DllGridAnalysis
                     rect.Height = 1;
                 else
                 {
-                    float scale = rect.Width / rect.Height;
+                    float scale = (float)rect.Width / rect.Height;
                     if (scale > 3f)
                     {
                         return rect;
@@ -171,8 +170,8 @@ namespace DllGridAnalysis
         }
 
         /// <summary>
-        /// The int ratio is below one third only when it is 0, so this takes rects narrower than
-        /// they are tall and under 30 pixels wide. A rect with negative width means none qualifies.
+        /// Takes rects more than three times taller than wide and under 30 pixels wide. A rect
+        /// with negative width means none qualifies.
         /// </summary>
         private static Rectangle getNextVerticalRect(List<Rectangle> rectList)
         {
@@ -183,7 +182,7 @@ namespace DllGridAnalysis
                     rect.Height = 1;
                 else
                 {
-                    float scale = rect.Width / rect.Height;
+                    float scale = (float)rect.Width / rect.Height;
                     if (scale < 0.33333 && rect.Width < 30)
                     {
                         return rect;

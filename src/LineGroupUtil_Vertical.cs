@@ -52,9 +52,9 @@ namespace DllGridAnalysis
             else
             {
                 Line lastLine = lineGroup[lineGroup.Count - 1];
-                // Only the most recently added line is compared on y, so insertion order affects
+                // Only the most recently added line is compared on x, so insertion order affects
                 // grouping.
-                double distance = Math.Abs((lastLine.y - line.y));
+                double distance = Math.Abs((lastLine.x - line.x));
                 double lengthDiff = calLengthDiff_Vertical(lineGroup, line);
                 double yCoordDiff = calYCoordDiff_Vertical(lineGroup, line);
                 if (distance < distanceValve  && lengthDiff < lengthDiffValuve && yCoordDiff < yCoordDiffValve)
@@ -79,7 +79,7 @@ namespace DllGridAnalysis
             for(int i = 0;i<lineGroup.Count;i++)
             {
                 Line tmpLine = lineGroup[i];
-                double dist = Math.Abs(tmpLine.x - line.x);
+                double dist = Math.Abs(tmpLine.y - line.y);
                 if (dist < minXCoord)
                 {
                     minXCoord = dist;

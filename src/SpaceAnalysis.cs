@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using ImageSpace;
 using GridExtensionLineAnalysis;
 using DllImageUtil;
 using DllBasicStruct;
@@ -21,11 +20,11 @@ namespace DllGridAnalysis
         {
             Console.WriteLine("开始移除空白空间");
             Console.WriteLine("共有待处理空间个数：" + spaceList.Count);
-            notEmptyPointList = new List<System.Drawing.Point>();
             Bitmap bitmap= new Bitmap(image);
             bool flag;
             do
             {
+                notEmptyPointList = new List<System.Drawing.Point>();
                 flag = false;
                 for (int i = 0; i < spaceList.Count; i++)
                 {

@@ -59,9 +59,10 @@ namespace DllGridAnalysis
                     {
                         lineGroup.Add(line);
                         horizonLineList.Remove(line);
+                        i--;
                     }
                 }
-                if (lineGroup.Count > 5)
+                if (lineGroup.Count > lineCountValve)
                 {
                     Line tmpLine = LineGroupUtil_Horizon.genAverageLine(lineGroup);
                     bigLineList.Add(tmpLine);
@@ -99,9 +100,10 @@ namespace DllGridAnalysis
                     {
                         lineGroup.Add(line);
                         verticalLineList.Remove(line);
+                        i--;
                     }
                 }
-                if (lineGroup.Count > 5)
+                if (lineGroup.Count > lineCountValve)
                 {
                     Line tmpLine = LineGroupUtil_Vertical.genAverageLine(lineGroup);
                     bigLineList.Add(tmpLine);
