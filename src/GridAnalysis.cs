@@ -412,7 +412,7 @@ namespace DllGridAnalysis
             Bitmap bmpTmp = new Bitmap(1000, 1000);
 
             int index = 0;
-            while (horizonRectList.Count > 0)
+            while (true)
             {
             L1:
                 for (int j = 0; j < horizonRectList.Count; j++)
@@ -444,6 +444,10 @@ namespace DllGridAnalysis
                     horizonRectList.RemoveAt(0);
 
                     line = new Line(rect1);
+                }
+                else
+                {
+                    break;
                 }
             }
             Console.Write("combine line slow ok    ");
