@@ -1,4 +1,5 @@
 using System.Drawing;
+using CannyEdgeDetectionCSharp;
 
 namespace DllGridAnalysis.Tests
 {
@@ -18,9 +19,8 @@ namespace DllGridAnalysis.Tests
         /// 2-pixel black lines at the given columns and rows, each running from the first to the
         /// last of the other kind.
         /// </summary>
-        public static Bitmap Grid(int width, int height, int[] columns, int[] rows)
+        public static Bitmap Grid(Bitmap page, int[] columns, int[] rows)
         {
-            Bitmap page = Blank(width, height);
             Graphics g = Graphics.FromImage(page);
             foreach (int x in columns)
             {
@@ -31,6 +31,38 @@ namespace DllGridAnalysis.Tests
                 g.FillRectangle(Brushes.Black, columns[0], y, columns[columns.Length - 1] - columns[0] + 2, 2);
             }
             return page;
+        }
+
+        public static Bitmap Grid(int width, int height, int[] columns, int[] rows)
+        {
+            return Grid(Blank(width, height), columns, rows);
+        }
+
+        /// <summary>
+        /// The Canny edges of the page, white on black, as the library's callers make them.
+        /// </summary>
+        public static Bitmap Edges(Bitmap page)
+        {
+            CannyFast canny = new CannyFast(page);
+            return canny.DisplayImage(canny.EdgeMap);
+        }
+
+        /// <summary>
+        /// Whether any pixel of the area has the colour.
+        /// </summary>
+        public static bool Painted(Bitmap image, Rectangle area, Color color)
+        {
+            for (int y = area.Top; y < area.Bottom; y++)
+            {
+                for (int x = area.Left; x < area.Right; x++)
+                {
+                    if (image.GetPixel(x, y).ToArgb() == color.ToArgb())
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
     }
 }
