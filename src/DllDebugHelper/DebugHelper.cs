@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -68,7 +69,7 @@ namespace DllDebugHelper
                     allList.AddRange(groupList[i]);
                 }
                 Rectangle all = allList.Count > 0 ? RectCombine.combineRect(allList) : new Rectangle();
-                bmp = new Bitmap(System.Math.Max(1, all.Right + 1), System.Math.Max(1, all.Bottom + 1));
+                bmp = new Bitmap(Math.Max(1, all.Right + 1), Math.Max(1, all.Bottom + 1));
                 Graphics.FromImage(bmp).Clear(Color.White);
             }
             Graphics g = Graphics.FromImage(bmp);
