@@ -30,6 +30,8 @@ namespace DllGridAnalysis
                 Line line = lineList[i];
                 canvas.DrawLine(pen, line.p1.X, line.p1.Y, line.p2.X, line.p2.Y);
             }
+            pen.Dispose();
+            canvas.Dispose();
         }
 
         public static void drawRect(Image image, List<Rectangle> spaceList)
@@ -48,6 +50,8 @@ namespace DllGridAnalysis
                 Rectangle rect = spaceList[i];
                 canvas.DrawRectangle(pen, rect);
             }
+            pen.Dispose();
+            canvas.Dispose();
         }
 
         public static void drawPoint(Image image, List<Point> pointList)
@@ -69,8 +73,11 @@ namespace DllGridAnalysis
                 Font font = new Font("宋体", 13);
                 // The label is offset by 8 pixels so the text starts near the marker's lower-right
                 // edge instead of covering the point.
-                canvas.DrawString(p.X + "," + p.Y, font, new SolidBrush(Color.Red), new Point(p.X + 8, p.Y + 8));
+                canvas.DrawString(p.X + "," + p.Y, font, Brushes.Red, new Point(p.X + 8, p.Y + 8));
+                font.Dispose();
             }
+            pen.Dispose();
+            canvas.Dispose();
         }
 
 
@@ -93,8 +100,11 @@ namespace DllGridAnalysis
                 canvas.DrawArc(pen, p.x, p.y, 10, 10, 0, 359);
 
                 Font font = new Font("宋体", 13);
-                canvas.DrawString(p.x + "," + p.y, font, new SolidBrush(Color.Red), new Point(p.x + 8, p.y + 8));
+                canvas.DrawString(p.x + "," + p.y, font, Brushes.Red, new Point(p.x + 8, p.y + 8));
+                font.Dispose();
             }
+            pen.Dispose();
+            canvas.Dispose();
         }
 
     }

@@ -165,7 +165,9 @@ namespace DllGridAnalysis
             Bitmap bmp = new Bitmap(picbox);
 
             Bitmap resultBmp = new Bitmap(bmp.Width, bmp.Height);
-            Board board = new Board(ImageUtil.antiColor(bmp));
+            Bitmap antiBmp = ImageUtil.antiColor(bmp);
+            Board board = new Board(antiBmp);
+            antiBmp.Dispose();
             BlockAnalysis bkAnl = new BlockAnalysis(board);
             POS lastPos = null;
 
@@ -227,6 +229,7 @@ namespace DllGridAnalysis
             drawSpace(resultBmp, splittedSpaceList, Color.Yellow);
             drawGrid(resultBmp, horizonRectList, Color.Red);
             drawGrid(resultBmp, verticalRectList, Color.Green);
+            bmp.Dispose();
             return resultBmp;
         }
 
@@ -288,6 +291,8 @@ namespace DllGridAnalysis
                 rect1.Height -= 4;
                 canvas.DrawRectangle(pen, rect1);
             }
+            pen.Dispose();
+            canvas.Dispose();
         }
 
         public static void drawGrid(Image image, List<Rectangle> rectList, Color c)
@@ -323,6 +328,8 @@ namespace DllGridAnalysis
                     canvas.DrawLine(pen, x1, y1, x2, y2);
                 }
             }
+            pen.Dispose();
+            canvas.Dispose();
         }
 
 
@@ -450,6 +457,7 @@ namespace DllGridAnalysis
                     break;
                 }
             }
+            bmpTmp.Dispose();
             Console.Write("combine line slow ok    ");
             return retList;
         }

@@ -26,13 +26,18 @@ namespace DllGridAnalysis
 
             Color backColor = ImageUtil.getBackColor(bmp);
             Graphics g = Graphics.FromImage(fResImage);
-            System.Drawing.Pen pen = new Pen(new SolidBrush(backColor));
-            g.FillRectangle(new SolidBrush(backColor), new Rectangle(0,0, bmp.Width,bmp.Height));
+            SolidBrush brush = new SolidBrush(backColor);
+            System.Drawing.Pen pen = new Pen(brush);
+            g.FillRectangle(brush, new Rectangle(0,0, bmp.Width,bmp.Height));
             for (int i = 0; i < rectList.Count; i++)
             {
                 Bitmap tImage = ImageUtil.copyImage(bmp,rectList[i]);
                 g.DrawImage(tImage, rectList[i]);
+                tImage.Dispose();
             }
+            pen.Dispose();
+            brush.Dispose();
+            g.Dispose();
             return fResImage;
         }
     }

@@ -43,6 +43,7 @@ namespace DllGridAnalysis
 
                 }
             } while (flag);
+            bitmap.Dispose();
           
             return spaceList;
         }
