@@ -38,6 +38,10 @@ namespace DllGridAnalysis
                     lineGroup.Add(line);
                 }
             }
+            if (lineGroup.Count > lineCountValve)
+            {
+                bigLineList.Add(LineGroupUtil_Vertical.genAverageLine(lineGroup));
+            }
             return bigLineList;
         }
         /// <summary>
@@ -133,11 +137,18 @@ namespace DllGridAnalysis
                 }
                 else
                 {
-                    Line tmpLine = LineGroupUtil_Horizon.genAverageLine(lineGroup);
-                    bigLineList.Add(tmpLine);
+                    if (lineGroup.Count > lineCountValve)
+                    {
+                        Line tmpLine = LineGroupUtil_Horizon.genAverageLine(lineGroup);
+                        bigLineList.Add(tmpLine);
+                    }
                     lineGroup = new List<Line>();
                     lineGroup.Add(line);
                 }
+            }
+            if (lineGroup.Count > lineCountValve)
+            {
+                bigLineList.Add(LineGroupUtil_Horizon.genAverageLine(lineGroup));
             }
             return bigLineList;
         }
