@@ -31,15 +31,15 @@ namespace GridExtensionLineAnalysis
                 {
                     rect.Width = 1;
                 }
-                float radio = (float)rect.Height / rect.Width;
+                float ratio = (float)rect.Height / rect.Width;
                 // 纵向多线
-                if (radio > 3)
+                if (ratio > 3)
                 {
                     // Rectangles more than 3 times taller than wide go into horizonRectList, even
                     // though they are upright shapes.
                     horizonRectList.Add(rect);
                 }
-                if (radio < 1.0 / 3)
+                if (ratio < 1.0 / 3)
                 {
                     verticalRectList.Add(rect);
                 }
@@ -79,10 +79,10 @@ namespace GridExtensionLineAnalysis
                 {
                     rect.Width = 1;
                 }
-                float radio = (float)rect.Height / rect.Width;
+                float ratio = (float)rect.Height / rect.Width;
                 // A block is treated as a grid candidate when it is long and thin and over 150
                 // pixels, or when either side is over 200 pixels.
-                if (((radio > 5 || radio < 0.2) && (rect.Width > 150 || rect.Height > 150)) || rect.Width > 200 || rect.Height > 200)
+                if (((ratio > 5 || ratio < 0.2) && (rect.Width > 150 || rect.Height > 150)) || rect.Width > 200 || rect.Height > 200)
                 {
                     DetailRect dr = DetailRectUtil.GetDetailRectByRect(originRectList, detailRectList, rect);
                     List<POS> posList1 = dr.pointList1;
@@ -152,10 +152,10 @@ namespace GridExtensionLineAnalysis
                 {
                     rect.Width = 1;
                 }
-                float radio = (float)rect.Height / rect.Width;
+                float ratio = (float)rect.Height / rect.Width;
                 float dist = Rect.RectDistance.calYOverLapRectXDistance(rect, verticalRect);
 
-                if (dist < distValuve && radio > 2.5)
+                if (dist < distValuve && ratio > 2.5)
                 {
                     retList.Add(rect);
                 }
@@ -180,9 +180,9 @@ namespace GridExtensionLineAnalysis
                 {
                     rect.Height = 1;
                 }
-                float radio = (float)rect.Width / rect.Height;
+                float ratio = (float)rect.Width / rect.Height;
                 float dist = Rect.RectDistance.calXOverLapRectYDistance(rect, horizonRect);
-                if (dist < verticalDistanValve && radio > 3)
+                if (dist < verticalDistanValve && ratio > 3)
                 {
                     retList.Add(rect);
                 }

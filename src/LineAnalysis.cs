@@ -38,8 +38,8 @@ namespace DllGridAnalysis
             float dist = (float)Rect.RectDistance.calDistance(line.rect, rect1);
             // The small constants added to the width avoid dividing by zero; the height is an int
             // divided by a float, so the ratio keeps its fraction.
-            float radio1 = Math.Abs(rect1.Height / (rect1.Width + 0.00031415926F));
-            float radio2 = Math.Abs(line.rect.Height / (line.rect.Width + 0.0031415925F));
+            float ratio1 = Math.Abs(rect1.Height / (rect1.Width + 0.00031415926F));
+            float ratio2 = Math.Abs(line.rect.Height / (line.rect.Width + 0.0031415925F));
             float length1 = QtMath.getLength(rect1);
             float length2 = QtMath.getLength(line.rect);
             // For example, a gap of 15 next to a 50-pixel piece gives 0.3, which is over 0.2 and
@@ -50,8 +50,8 @@ namespace DllGridAnalysis
             {
                 return false;
             }
-            double l1 = Math.Abs(Math.Atan(radio1));
-            double l2 = Math.Abs(Math.Atan(radio2));
+            double l1 = Math.Abs(Math.Atan(ratio1));
+            double l2 = Math.Abs(Math.Atan(ratio2));
             if (Math.Abs(l1 - l2) > 0.1)
             {
                 return false;
