@@ -60,14 +60,14 @@ namespace DllGridAnalysis
         /// Same size test as above, but on an image that has already been through edge detection,
         /// with no shrinking or thinning.
         /// </summary>
-        public static bool checkGridExist(Image cannnyImage)
+        public static bool checkGridExist(Image cannyImage)
         {
             ImageProcess imPro = new ImageProcess();
             List<Rectangle> splittedSpaceList;
-            Bitmap bmp = imPro.getGridLine(cannnyImage, out splittedSpaceList);
+            Bitmap bmp = imPro.getGridLine(cannyImage, out splittedSpaceList);
             int totalHeight = (int)Rect.RectStatistic.getTotalHeight(splittedSpaceList);
             int totalWidth = (int)Rect.RectStatistic.getTotalWidth(splittedSpaceList);
-            if (totalHeight > cannnyImage.Height * 2 || totalWidth > cannnyImage.Width * 2)
+            if (totalHeight > cannyImage.Height * 2 || totalWidth > cannyImage.Width * 2)
             {
                 return true;
             }

@@ -139,9 +139,9 @@ namespace GridExtensionLineAnalysis
 
         /// <summary>
         /// Returns tall rectangles, ratio above 2.5, whose horizontal gap to verticalRect is under
-        /// distValuve where their vertical spans overlap.
+        /// distValve where their vertical spans overlap.
         /// </summary>
-        public static List<Rectangle> getHorizonDistanceRectList(List<Rectangle> rectList, Rectangle verticalRect, float distValuve)
+        public static List<Rectangle> getHorizonDistanceRectList(List<Rectangle> rectList, Rectangle verticalRect, float distValve)
         {
             List<Rectangle> retList = new List<Rectangle>();
 
@@ -155,7 +155,7 @@ namespace GridExtensionLineAnalysis
                 float ratio = (float)rect.Height / rect.Width;
                 float dist = Rect.RectDistance.calYOverLapRectXDistance(rect, verticalRect);
 
-                if (dist < distValuve && ratio > 2.5)
+                if (dist < distValve && ratio > 2.5)
                 {
                     retList.Add(rect);
                 }
@@ -167,9 +167,9 @@ namespace GridExtensionLineAnalysis
 
         /// <summary>
         /// The same search turned on its side: wide rectangles, ratio above 3, within
-        /// verticalDistanValve of horizonRect vertically where their horizontal spans overlap.
+        /// verticalDistValve of horizonRect vertically where their horizontal spans overlap.
         /// </summary>
-        public static List<Rectangle> getVerticalDistanceRectList(List<Rectangle> rectList, Rectangle horizonRect, float verticalDistanValve)
+        public static List<Rectangle> getVerticalDistanceRectList(List<Rectangle> rectList, Rectangle horizonRect, float verticalDistValve)
         {
             List<Rectangle> retList = new List<Rectangle>();
 
@@ -182,7 +182,7 @@ namespace GridExtensionLineAnalysis
                 }
                 float ratio = (float)rect.Width / rect.Height;
                 float dist = Rect.RectDistance.calXOverLapRectYDistance(rect, horizonRect);
-                if (dist < verticalDistanValve && ratio > 3)
+                if (dist < verticalDistValve && ratio > 3)
                 {
                     retList.Add(rect);
                 }

@@ -36,7 +36,7 @@ namespace DllGridAnalysis
         /// thresholds: the y gap to the last line added, the smallest width difference, and the
         /// smallest x gap to any member.
         /// </summary>
-        public static bool canCombine_HorizonLine(List<Line> lineGroup, Line line, int distanceValve, int lengthDiffValuve, int xcoordDiffValve)
+        public static bool canCombine_HorizonLine(List<Line> lineGroup, Line line, int distanceValve, int lengthDiffValve, int xCoordDiffValve)
         { 
            
               if(lineGroup.Count == 0)
@@ -49,7 +49,7 @@ namespace DllGridAnalysis
                   double distance = Math.Abs((lastLine.y - line.y));
                   double lengthDiff = calLengthDiff_HorizonLine(lineGroup, line);
                 double xCoordDiff = calXCoordDiff_HorizonLine(lineGroup, line);
-                if (distance < distanceValve  && lengthDiff < lengthDiffValuve && xCoordDiff < xcoordDiffValve )
+                if (distance < distanceValve  && lengthDiff < lengthDiffValve && xCoordDiff < xCoordDiffValve )
                   {
                       return true;
                   }

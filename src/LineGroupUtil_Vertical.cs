@@ -39,10 +39,10 @@ namespace DllGridAnalysis
         /// <param name="lineGroup"></param>
         /// <param name="line"></param>
         /// <param name="distanceValve"></param>
-        /// <param name="lengthDiffValuve"></param>
+        /// <param name="lengthDiffValve"></param>
         /// <param name="yCoordDiffValve"></param>
         /// <returns></returns>
-        public static bool canCombine_Vertical(List<Line> lineGroup, Line line, int distanceValve, int lengthDiffValuve, int yCoordDiffValve)
+        public static bool canCombine_Vertical(List<Line> lineGroup, Line line, int distanceValve, int lengthDiffValve, int yCoordDiffValve)
         {
 
             if (lineGroup.Count == 0)
@@ -57,7 +57,7 @@ namespace DllGridAnalysis
                 double distance = Math.Abs((lastLine.x - line.x));
                 double lengthDiff = calLengthDiff_Vertical(lineGroup, line);
                 double yCoordDiff = calYCoordDiff_Vertical(lineGroup, line);
-                if (distance < distanceValve  && lengthDiff < lengthDiffValuve && yCoordDiff < yCoordDiffValve)
+                if (distance < distanceValve  && lengthDiff < lengthDiffValve && yCoordDiff < yCoordDiffValve)
                 {
                     return true;
                 }
@@ -75,18 +75,18 @@ namespace DllGridAnalysis
         /// <returns></returns>
         private static double calYCoordDiff_Vertical(List<Line> lineGroup, Line line)
         {
-            double minXCoord = 100000;
+            double minYCoord = 100000;
             for(int i = 0;i<lineGroup.Count;i++)
             {
                 Line tmpLine = lineGroup[i];
                 double dist = Math.Abs(tmpLine.y - line.y);
-                if (dist < minXCoord)
+                if (dist < minYCoord)
                 {
-                    minXCoord = dist;
+                    minYCoord = dist;
                 }
 
             }
-            return minXCoord;
+            return minYCoord;
         }
 
         /// <summary>

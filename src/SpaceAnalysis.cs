@@ -87,16 +87,16 @@ namespace DllGridAnalysis
         /// <param name="?"></param>
         /// <param name="rect"></param>
         /// <returns></returns>
-        public static bool CheckSapceEmpty(Bitmap image, Rectangle rect, out Point notEmptPoint)
+        public static bool CheckSapceEmpty(Bitmap image, Rectangle rect, out Point notEmptyPoint)
         {
             if (rect.Width == 0 || rect.Height == 0)
             {
-                notEmptPoint = new Point(rect.X, rect.Y);
+                notEmptyPoint = new Point(rect.X, rect.Y);
                 return true;
             }
             else if (rect.Width > 300 || rect.Height > 300)//宽度或高度太大
             {
-                notEmptPoint = new Point(rect.X, rect.Y);
+                notEmptyPoint = new Point(rect.X, rect.Y);
                 Console.WriteLine("宽度或高度大于300的空间，不判断，直接认为不空");
                 return false;
             }
@@ -111,13 +111,13 @@ namespace DllGridAnalysis
                         int colNum = color.R + color.B + color.G;
                         if (colNum > 100)
                         {
-                            notEmptPoint = new Point(i, j);
+                            notEmptyPoint = new Point(i, j);
                             return false;
                         }
                     }
                 }
                 // (-1, -1) together with true means no bright pixel was found.
-                notEmptPoint = new Point(-1, -1);
+                notEmptyPoint = new Point(-1, -1);
                 return true;
             }
         }

@@ -11,7 +11,7 @@ namespace DllGridAnalysis
         /// </summary>
         /// <param name="verticalLineList"></param>
         /// <returns></returns>
-        public static List<Line> combineVerticalLine_old(List<Line> verticalLineList, int lineCountValve, int distanceValve, int lineLengthDiffValuve, int yCoordDiffValue)
+        public static List<Line> combineVerticalLine_old(List<Line> verticalLineList, int lineCountValve, int distanceValve, int lineLengthDiffValve, int yCoordDiffValve)
         {
 
             List<Line> bigLineList = new List<Line>();
@@ -22,7 +22,7 @@ namespace DllGridAnalysis
             for (int i = 0; i < verticalLineList.Count; i++)
             {
                 Line line = verticalLineList[i];
-                bool tmpFlag = LineGroupUtil_Vertical.canCombine_Vertical(lineGroup, line, distanceValve, lineLengthDiffValuve,yCoordDiffValue);
+                bool tmpFlag = LineGroupUtil_Vertical.canCombine_Vertical(lineGroup, line, distanceValve, lineLengthDiffValve,yCoordDiffValve);
                 if (tmpFlag)
                 {
                     lineGroup.Add(line);
@@ -49,7 +49,7 @@ namespace DllGridAnalysis
         /// </summary>
         /// <param name="horizonLineList"></param>
         /// <returns></returns>
-        public static List<Line> combineHorizonLine(List<Line> horizonLineList, int lineCountValve, int distanceValve, int lineLengthDiffValuve, int xCoordDiffValue)
+        public static List<Line> combineHorizonLine(List<Line> horizonLineList, int lineCountValve, int distanceValve, int lineLengthDiffValve, int xCoordDiffValve)
         {
             List<Line> bigLineList = new List<Line>();
             while (horizonLineList.Count > 0)
@@ -58,7 +58,7 @@ namespace DllGridAnalysis
                 for (int i = 0; i < horizonLineList.Count; i++)
                 {
                     Line line = horizonLineList[i];
-                    bool tmpFlag = LineGroupUtil_Horizon.canCombine_HorizonLine(lineGroup, line, distanceValve, lineLengthDiffValuve, xCoordDiffValue);
+                    bool tmpFlag = LineGroupUtil_Horizon.canCombine_HorizonLine(lineGroup, line, distanceValve, lineLengthDiffValve, xCoordDiffValve);
                     if (tmpFlag)
                     {
                         lineGroup.Add(line);
@@ -80,13 +80,13 @@ namespace DllGridAnalysis
         /// <param name="verticalLineList"></param>
         /// <param name="lineCountValve"></param>
         /// <param name="distanceValve"></param>
-        /// <param name="lineLengthDiffValuve"></param>
-        /// <param name="yCoordDiffValue"></param>
+        /// <param name="lineLengthDiffValve"></param>
+        /// <param name="yCoordDiffValve"></param>
         /// <param name="debugFileName"></param>
         /// <param name="writePhaseLog"></param>
         /// <param name="writeDetailLog"></param>
         /// <returns></returns>
-        public static List<Line> combineVerticalLine(List<Line> verticalLineList, int lineCountValve, int distanceValve, int lineLengthDiffValuve, int yCoordDiffValue, string debugFileName, bool writePhaseLog, bool writeDetailLog)
+        public static List<Line> combineVerticalLine(List<Line> verticalLineList, int lineCountValve, int distanceValve, int lineLengthDiffValve, int yCoordDiffValve, string debugFileName, bool writePhaseLog, bool writeDetailLog)
         {
             List<Line> bigLineList = new List<Line>();
             int phase = 0;
@@ -99,7 +99,7 @@ namespace DllGridAnalysis
                 for (int i = 0; i < verticalLineList.Count; i++)
                 {
                     Line line = verticalLineList[i];
-                    bool tmpFlag = LineGroupUtil_Vertical.canCombine_Vertical(lineGroup, line, distanceValve, lineLengthDiffValuve, yCoordDiffValue);
+                    bool tmpFlag = LineGroupUtil_Vertical.canCombine_Vertical(lineGroup, line, distanceValve, lineLengthDiffValve, yCoordDiffValve);
                     if (tmpFlag)
                     {
                         lineGroup.Add(line);
@@ -122,7 +122,7 @@ namespace DllGridAnalysis
         /// </summary>
         /// <param name="horizonLineList"></param>
         /// <returns></returns>
-        public static List<Line> combineHorizonLine_old(List<Line> horizonLineList, int lineCountValve, int distanceValve, int lineLengthDiffValuve, int xCoordDiffValue)
+        public static List<Line> combineHorizonLine_old(List<Line> horizonLineList, int lineCountValve, int distanceValve, int lineLengthDiffValve, int xCoordDiffValve)
         {
             List<Line> bigLineList = new List<Line>();
             horizonLineList = LineUtil.sortLineListByY(horizonLineList);
@@ -130,7 +130,7 @@ namespace DllGridAnalysis
             for (int i = 0; i < horizonLineList.Count; i++)
             {
                 Line line = horizonLineList[i];
-                bool tmpFlag = LineGroupUtil_Horizon.canCombine_HorizonLine(lineGroup, line, distanceValve, lineLengthDiffValuve, xCoordDiffValue);
+                bool tmpFlag = LineGroupUtil_Horizon.canCombine_HorizonLine(lineGroup, line, distanceValve, lineLengthDiffValve, xCoordDiffValve);
                 if (tmpFlag)
                 {
                     lineGroup.Add(line);
@@ -196,22 +196,22 @@ namespace DllGridAnalysis
         /// <summary>
         /// 得到点周边的点数量
         /// </summary>
-        /// <param name="aroundExisPointMap"></param>
+        /// <param name="aroundExistPointMap"></param>
         /// <param name="x"></param>
         /// <param name="y"></param>
         /// <returns></returns>
-        private static bool getPixelCountAround(bool[, ] aroundExisPointMap, int x, int y)
+        private static bool getPixelCountAround(bool[, ] aroundExistPointMap, int x, int y)
         {
-            return aroundExisPointMap[x, y];
+            return aroundExistPointMap[x, y];
         }
 
         /// <summary>
         /// 得到所有的横线
         /// </summary>
-        /// <param name="aroundExisPointMap"></param>
+        /// <param name="aroundExistPointMap"></param>
         /// <param name="image"></param>
         /// <param name="lengthValve"></param>
-        public static List<Line> getAllHorizonBlankLine(bool[,] aroundExisPointMap, Bitmap image, int lengthValve)
+        public static List<Line> getAllHorizonBlankLine(bool[,] aroundExistPointMap, Bitmap image, int lengthValve)
         {
            
 
@@ -225,7 +225,7 @@ namespace DllGridAnalysis
                
                 for (int x = 0;x<image.Width;x= x+3)
                 {
-                    bool pointcount = getPixelCountAround(aroundExisPointMap, x, y);
+                    bool pointcount = getPixelCountAround(aroundExistPointMap, x, y);
                     if (!pointcount)
                     {
                         endX = x;
@@ -255,10 +255,10 @@ namespace DllGridAnalysis
         /// <summary>
         /// 得到所有的垂线
         /// </summary>
-        /// <param name="aroundExisPointMap"></param>
+        /// <param name="aroundExistPointMap"></param>
         /// <param name="image"></param>
         /// <param name="lengthValve"></param>
-        public static List<Line> getAllVerticalBlankLine(bool[,] aroundExisPointMap, Bitmap image, int lengthValve)
+        public static List<Line> getAllVerticalBlankLine(bool[,] aroundExistPointMap, Bitmap image, int lengthValve)
         {
             List<Line> blankLineList = new List<Line>();
             // Column-wise mirror of the horizontal scan. Here yBegin and yEnd both hold x, so the
@@ -271,7 +271,7 @@ namespace DllGridAnalysis
                 int endY = 0;
                 for (int y = 0; y < image.Height; y = y + 3)
                 {
-                    bool pointcount = getPixelCountAround(aroundExisPointMap, x, y);
+                    bool pointcount = getPixelCountAround(aroundExistPointMap, x, y);
                     if (!pointcount)
                     {
                         endY = y;
