@@ -194,13 +194,13 @@ namespace DllGridAnalysis
         }
 
         /// <summary>
-        /// 得到点周边的点数量
+        /// Whether any point lies around (x, y).
         /// </summary>
         /// <param name="aroundExistPointMap"></param>
         /// <param name="x"></param>
         /// <param name="y"></param>
         /// <returns></returns>
-        private static bool getPixelCountAround(bool[, ] aroundExistPointMap, int x, int y)
+        private static bool existPointAround(bool[, ] aroundExistPointMap, int x, int y)
         {
             return aroundExistPointMap[x, y];
         }
@@ -225,8 +225,8 @@ namespace DllGridAnalysis
                
                 for (int x = 0;x<image.Width;x= x+3)
                 {
-                    bool pointcount = getPixelCountAround(aroundExistPointMap, x, y);
-                    if (!pointcount)
+                    bool pointAround = existPointAround(aroundExistPointMap, x, y);
+                    if (!pointAround)
                     {
                         endX = x;
                     }
@@ -261,24 +261,24 @@ namespace DllGridAnalysis
         public static List<Line> getAllVerticalBlankLine(bool[,] aroundExistPointMap, Bitmap image, int lengthValve)
         {
             List<Line> blankLineList = new List<Line>();
-            // Column-wise mirror of the horizontal scan. Here yBegin and yEnd both hold x, so the
-            // lines have zero width.
+            // Column-wise mirror of the horizontal scan. xBegin and xEnd both hold x, so the lines
+            // have zero width.
             for (int x = 0; x < image.Width; x = x + 3)
             {
-                int yBegin = x;
-                int yEnd = x;
+                int xBegin = x;
+                int xEnd = x;
                 int beginY = 0;
                 int endY = 0;
                 for (int y = 0; y < image.Height; y = y + 3)
                 {
-                    bool pointcount = getPixelCountAround(aroundExistPointMap, x, y);
-                    if (!pointcount)
+                    bool pointAround = existPointAround(aroundExistPointMap, x, y);
+                    if (!pointAround)
                     {
                         endY = y;
                     }
                     else
                     {
-                        Line tmpLine = new Line(new Rectangle(yBegin, beginY, yEnd - yBegin, endY - beginY));
+                        Line tmpLine = new Line(new Rectangle(xBegin, beginY, xEnd - xBegin, endY - beginY));
                         if (tmpLine.height > lengthValve)
                         {
                             blankLineList.Add(tmpLine);
@@ -287,7 +287,7 @@ namespace DllGridAnalysis
                         endY = y;
                     }
                 }
-                Line tmpLine2 = new Line(new Rectangle(yBegin, beginY, yEnd - yBegin, endY - beginY));
+                Line tmpLine2 = new Line(new Rectangle(xBegin, beginY, xEnd - xBegin, endY - beginY));
                 if (tmpLine2.height > lengthValve)
                 {
                     blankLineList.Add(tmpLine2);
