@@ -97,12 +97,6 @@ namespace GridExtensionLineAnalysis
                         List<Rectangle> subEndPointRectList = getEndPointLineRectList(board, posList1);
                         endPointRectList.AddRange(subEndPointRectList);
                     }
-                    else
-                    {
-                    }
-                }
-                else
-                {
                 }
             }
 

@@ -27,7 +27,6 @@ namespace DllGridAnalysis
             Color backColor = ImageUtil.getBackColor(bmp);
             Graphics g = Graphics.FromImage(fResImage);
             SolidBrush brush = new SolidBrush(backColor);
-            System.Drawing.Pen pen = new Pen(brush);
             g.FillRectangle(brush, new Rectangle(0,0, bmp.Width,bmp.Height));
             for (int i = 0; i < rectList.Count; i++)
             {
@@ -35,7 +34,6 @@ namespace DllGridAnalysis
                 g.DrawImage(tImage, rectList[i]);
                 tImage.Dispose();
             }
-            pen.Dispose();
             brush.Dispose();
             g.Dispose();
             return fResImage;

@@ -89,12 +89,8 @@ namespace DllGridAnalysis
         public static List<Line> combineVerticalLine(List<Line> verticalLineList, int lineCountValve, int distanceValve, int lineLengthDiffValve, int yCoordDiffValve, string debugFileName, bool writePhaseLog, bool writeDetailLog)
         {
             List<Line> bigLineList = new List<Line>();
-            int phase = 0;
-            int count = 0;
             while (verticalLineList.Count > 0)
             {
-                phase++;
-                count++;
                 List<Line> lineGroup = new List<Line>();
                 for (int i = 0; i < verticalLineList.Count; i++)
                 {
