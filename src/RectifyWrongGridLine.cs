@@ -13,12 +13,12 @@ namespace DllGridAnalysis
         /// 从线矩形集中判断是否利用箱子内要大于某个箱子，如果有，则认为是线矩形，予以纠正
         /// </summary>
         /// <param name="list"></param>
-        public static List<System.Drawing.Rectangle> getNoGridRectFromGridList(List<System.Drawing.Rectangle> gridList, List<System.Drawing.Rectangle> rectList, string debug_bg_filename)
+        public static List<Rectangle> getNoGridRectFromGridList(List<Rectangle> gridList, List<Rectangle> rectList, string debug_bg_filename)
         {
-            List<System.Drawing.Rectangle> colRectList = getColRectList(rectList); //抽象到列上
+            List<Rectangle> colRectList = getColRectList(rectList); //抽象到列上
 
             string debugDir = GetPara.getDebugDir();
-            DllDebugHelper.DebugHelper.ShowRectInGraph(debug_bg_filename, colRectList, "after", "getColRectList", 1, 1, true,false, debugDir);
+            DebugHelper.ShowRectInGraph(debug_bg_filename, colRectList, "after", "getColRectList", 1, 1, true,false, debugDir);
             
 
             List<Rectangle> noGridRectList = new List<Rectangle>();
@@ -37,11 +37,11 @@ namespace DllGridAnalysis
         /// Keeps a column only if it holds more than 10 rects and its combined bounds exceed 15
         /// pixels in both width and height. Smaller columns are dropped as noise.
         /// </summary>
-        public static List<System.Drawing.Rectangle> getColRectList(List<System.Drawing.Rectangle> rectList)
+        public static List<Rectangle> getColRectList(List<Rectangle> rectList)
         {
             RectArrangeForSizeEstimate arr = new RectArrangeForSizeEstimate();
             List<List<Rectangle>> colList = arr.arrangeRect(rectList, true);
-            List<System.Drawing.Rectangle> colRectList = new List<Rectangle>();
+            List<Rectangle> colRectList = new List<Rectangle>();
             for (int i = 0; i < colList.Count; i++)
             {
                 Rectangle rect = RectCombine.combineRect(colList[i]);

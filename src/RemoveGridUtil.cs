@@ -18,10 +18,10 @@ namespace DllGridAnalysis
             Bitmap bmpEdge = canny.DisplayImage(canny.EdgeMap);
             bmpEdge = ImageUtil.antiColor(bmpEdge);
             DllSplitImage.ImageProcess ip = new DllSplitImage.ImageProcess();
-            List<System.Drawing.Rectangle> rectList = ip.splitImage(bmpEdge);
+            List<Rectangle> rectList = ip.splitImage(bmpEdge);
             // For a 1000-pixel-wide image the width limit is 200, using integer division.
-            rectList = Rect.RectFilter.filterWidth(rectList, 0, bmp.Width / 5);
-            rectList = Rect.RectFilter.filterHeight(rectList, 0, bmp.Height / 5);
+            rectList = RectFilter.filterWidth(rectList, 0, bmp.Width / 5);
+            rectList = RectFilter.filterHeight(rectList, 0, bmp.Height / 5);
             Bitmap fResImage = new Bitmap(bmp.Width, bmp.Height);
 
             Color backColor = ImageUtil.getBackColor(bmp);

@@ -16,7 +16,7 @@ namespace DllGridAnalysis
         /// <param name="spaceList"></param>
         /// <param name="image"></param>
         /// <returns></returns>
-        public static List<Rectangle> removeEmptySpace(List<Rectangle> spaceList, Image image, out List<System.Drawing.Point> notEmptyPointList)
+        public static List<Rectangle> removeEmptySpace(List<Rectangle> spaceList, Image image, out List<Point> notEmptyPointList)
         {
             Console.WriteLine("开始移除空白空间");
             Console.WriteLine("共有待处理空间个数：" + spaceList.Count);
@@ -24,7 +24,7 @@ namespace DllGridAnalysis
             bool flag;
             do
             {
-                notEmptyPointList = new List<System.Drawing.Point>();
+                notEmptyPointList = new List<Point>();
                 flag = false;
                 for (int i = 0; i < spaceList.Count; i++)
                 {
