@@ -187,12 +187,10 @@ namespace DllGridAnalysis
 
                 Rectangle rect = ImageProcess.getBlockRect(posList);
 
-                // The names are swapped: height holds the width and width holds the height. So the
-                // test below sends wide blocks to the horizontal list.
-                int height = rect.Width + 1;
-                int width = rect.Height + 1;
+                int width = rect.Width + 1;
+                int height = rect.Height + 1;
 
-                if (height > width)
+                if (width > height)
                 {
                     horizonRectList.Add(rect);
 
@@ -237,12 +235,12 @@ namespace DllGridAnalysis
         /// Turns each box into a zero-thickness line through its middle. Boxes with a shape between
         /// 1.5:1 and 1:1.5 are dropped.
         /// </summary>
-        private static List<Rectangle> transToMiddleLine(List<Rectangle> horizonList)
+        private static List<Rectangle> transToMiddleLine(List<Rectangle> rectList)
         {
             List<Rectangle> list = new List<Rectangle>();
-            for (int i = 0; i < horizonList.Count; i++)
+            for (int i = 0; i < rectList.Count; i++)
             {
-                Rectangle rect = horizonList[i];
+                Rectangle rect = rectList[i];
                 if (rect.Width / ((float)rect.Height + 0.0001) >= 1.5)
                 {
                     int x1 = rect.X;

@@ -35,19 +35,17 @@ namespace GridExtensionLineAnalysis
                 // 纵向多线
                 if (ratio > 3)
                 {
-                    // Rectangles more than 3 times taller than wide go into horizonRectList, even
-                    // though they are upright shapes.
-                    horizonRectList.Add(rect);
+                    verticalRectList.Add(rect);
                 }
                 if (ratio < 1.0 / 3)
                 {
-                    verticalRectList.Add(rect);
+                    horizonRectList.Add(rect);
                 }
             }
             string debugDir = GetPara.getDebugDir();
-            DebugHelper.ShowRectInGraph(debugBgFileName, horizonRectList, "after", "getVerticalLine", 1, 1, true, false, debugDir);
+            DebugHelper.ShowRectInGraph(debugBgFileName, verticalRectList, "after", "getVerticalLine", 1, 1, true, false, debugDir);
             Rect.RectArrangeLine arObj = new Rect.RectArrangeLine();
-            List<List<Rectangle>> colLines = arObj.arrangeRect(horizonRectList, true);
+            List<List<Rectangle>> colLines = arObj.arrangeRect(verticalRectList, true);
 
             DebugHelper.showColRectList(colLines, debugBgFileName);
 
